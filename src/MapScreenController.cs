@@ -184,11 +184,10 @@ public class MapScreenController : MonoBehaviour
     {
         bool isLocationLocked = LocationMissionRegistry.GetIsLocationLocked(zone, index);
 
+        _activeLocation = LocationMissionRegistry.GetLocationInfo(zone, index);
         _locationIndex = index;
         if (isLocationLocked)
         {
-            // _activeLocation is not refreshed here, so the panel gets whatever location was
-            // chosen last.
             _locationObjectivesUIOnMap.SetNeedMoreStars(_activeLocation, zone);
         }
         else
