@@ -124,8 +124,11 @@ public static class Program
     public static T Find<T>()
     {
         foreach (GameObject gameObject in EngineHost.LiveObjects())
-            if (gameObject.GetComponent<T>() != null)
-                return gameObject.GetComponent<T>();
+        {
+            T component = gameObject.GetComponent<T>();
+            if (component != null)
+                return component;
+        }
         return default(T);
     }
 
