@@ -47,14 +47,8 @@ public static class Program
             case "prev": Click(map, () => map.OnButtonPreviousZone()); break;
             case "mission": Click(Shown("Mission" + number), () => Shown("Mission" + number).GetComponent<LocationButton>().OnPress()); break;
             case "old": Click(Shown("MissionNew" + number), () => Shown("MissionNew" + number).GetComponent<LocationButtonNew>().OnPress()); break;
-            case "close":
-                Click(map, () =>
-                {
-                    map.CloseObjectivesUI();
-                    Find<LocationObjectivesUIOnMapNew>().CloseObjectives();
-                });
-                break;
-            case "start": Click(Shown("Objectives"), () => map.OnButtonStartMission()); break;
+            case "close": Click(map, () => map.CloseObjectivesUI()); break;
+            case "start": Click(OpenObjectives(), () => map.OnButtonStartMission()); break;
             case "outro": Click(map, () => map.LoadOutro()); break;
             case "attack": Click(Shown("ButtonAttack"), () => battle.OnSelectAttack()); break;
             case "defend": Click(Shown("ButtonDefense"), () => battle.OnSelectDefense()); break;
@@ -117,6 +111,18 @@ public static class Program
     {
         foreach (GameObject gameObject in EngineHost.LiveObjects())
             if (gameObject.name == name && gameObject.activeInHierarchy)
+                return gameObject;
+        return null;
+    }
+
+    /// <summary>
+    /// The objectives of a panel that last played its appear and not its close, or null.
+    /// </summary>
+    private static GameObject OpenObjectives()
+    {
+        foreach (GameObject gameObject in EngineHost.LiveObjects())
+            if (gameObject.name == "Objectives" && gameObject.activeInHierarchy
+                && gameObject.transform.parent.GetComponent<Animator>().CurrentState == "ObjectivesUIAppear")
                 return gameObject;
         return null;
     }

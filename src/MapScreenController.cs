@@ -221,6 +221,7 @@ public class MapScreenController : MonoBehaviour
     public void CloseObjectivesUI()
     {
         _locationObjectivesUIOnMap.CloseObjectives();
+        _locationObjectivesUIOnMapNew.CloseObjectives();
     }  
 
     public void OnButtonStartMission()

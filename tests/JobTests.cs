@@ -56,7 +56,9 @@ public class JobTests
     public void ZoneArrowsWrapAndALockedZoneTellsTheStarsMissing()
     {
         Load(Scenes.Map);
+        Run("mission 0");
         Run("prev");
+        Assert.Equal("ObjectivesUIClose", Program.Shown("ObjectivesUINew").GetComponent<Animator>().CurrentState);
         Assert.Equal("Fire Mountain", Text("ZoneName"));
         Assert.Null(Program.Shown("Buttons"));
         Assert.Equal("Get more stars in Snow Peaks first", Text("ZoneLockedText"));
