@@ -33,12 +33,12 @@ public class MapScreenController : MonoBehaviour
     void Start()
     {
         string newLanguage = "EN";
-        string currentLangauge = Language.CurrentLanguage().ToString();
+        string currentLanguage = Language.CurrentLanguage().ToString();
 
         // Forces English; if the language actually changed, the scene reloads so all text is
         // rebuilt.
         Language.SwitchLanguage(newLanguage);
-        if (currentLangauge != newLanguage)
+        if (currentLanguage != newLanguage)
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }
@@ -158,9 +158,9 @@ public class MapScreenController : MonoBehaviour
         if (wasLocked)
         {
             // Reads index minus one; this path needs the active zone to be above 0.
-            bool isPrewZoneLocked = LocationMissionRegistry.IsZoneLocked(_activeZoneIndex - 1);
+            bool isPreviousZoneLocked = LocationMissionRegistry.IsZoneLocked(_activeZoneIndex - 1);
             _zoneLockedUI.SetActive(true);
-            if (isPrewZoneLocked)
+            if (isPreviousZoneLocked)
             {
                 _textZoneLocked.text =      Language.Get("GET_MORE_STARS_IN") + " " + LocationMissionRegistry.ZoneNames[_activeZoneIndex - 1] + " " +   Language.Get("FIRST") ;
             }
@@ -198,7 +198,7 @@ public class MapScreenController : MonoBehaviour
         _selectZoneAudio.Play();
     }
 
-    public void OnPressLocationButtonNewUI(int zone, int index, Sprite _missionImage)
+    public void OnPressLocationButtonNewUI(int zone, int index, Sprite missionImage)
     {
         bool isLocationLocked = LocationMissionRegistry.GetIsLocationLocked(zone, index);
         // Location is stored first, since OnButtonStartMission hands it to the battle.
@@ -210,7 +210,7 @@ public class MapScreenController : MonoBehaviour
         }
         else
         {
-            _locationObjectivesUIOnMapNew.SetObjectives(_activeLocation, index, _missionImage);
+            _locationObjectivesUIOnMapNew.SetObjectives(_activeLocation, index, missionImage);
             _privacyPolicy.ClosePolicyBannerGUI();
         }
         _selectZoneAudio.Play();

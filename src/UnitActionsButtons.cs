@@ -75,7 +75,7 @@ public class UnitActionsButtons : MonoBehaviour
         SetButton(GameModel.PlayerTactic == TacticTypes.Defend, _imageDefense, _buttonDefnse, _circleDefense);
     }
 
-    public void SetButton(bool isSelected, Image buttonImage, Button buttonButton, GameObject circleGO)
+    public void SetButton(bool isSelected, Image buttonImage, Button button, GameObject circleGO)
     {
         circleGO.SetActive(isSelected);
         if (isSelected)
@@ -83,12 +83,12 @@ public class UnitActionsButtons : MonoBehaviour
             buttonImage.color = _colorSelected;
             // Disabling only the Button component keeps the image visible while blocking repeat
             // clicks.
-            buttonButton.enabled = false;
+            button.enabled = false;
         }
         else
         {
             buttonImage.color = _colorSelectable;
-            buttonButton.enabled = true;
+            button.enabled = true;
         }
     }
     
