@@ -38,9 +38,9 @@ public class LocationObjectivesUIOnMapNew : MonoBehaviour
         _objectivesUI.SetActive(true);
         _needMoreStarsUI.SetActive(false);
         _objectivesText.text = locationInfo.MissionText;
-        Debug.Log(locationInfo.MissionText.ToCharArray().Length);
+        Debug.Log(locationInfo.MissionText.Length);
         // Texts over 30 characters drop to font size 48 to fit; shorter ones use 57.
-        if (locationInfo.MissionText.ToCharArray().Length > 30)
+        if (locationInfo.MissionText.Length > 30)
         {
             _objectivesText.fontSize = 48;
         }

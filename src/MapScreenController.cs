@@ -150,7 +150,7 @@ public class MapScreenController : MonoBehaviour
         int starsCollected = LocationMissionRegistry.GetStarsCount(_activeZoneIndex);
         Debug.Log("starsCollected = " + starsCollected);
         int starsMax = LocationMissionRegistry.GetStarsMax(_activeZoneIndex);
-        _textCollectedStars.text = starsCollected + "/" + LocationMissionRegistry.GetStarsMax(_activeZoneIndex);
+        _textCollectedStars.text = starsCollected + "/" + starsMax;
         _textZoneName.text = LocationMissionRegistry.ZoneNames[_activeZoneIndex];
         CloseObjectivesUI();
 
@@ -162,7 +162,7 @@ public class MapScreenController : MonoBehaviour
             _zoneLockedUI.SetActive(true);
             if (isPreviousZoneLocked)
             {
-                _textZoneLocked.text =      Language.Get("GET_MORE_STARS_IN") + " " + LocationMissionRegistry.ZoneNames[_activeZoneIndex - 1] + " " +   Language.Get("FIRST") ;
+                _textZoneLocked.text = Language.Get("GET_MORE_STARS_IN") + " " + LocationMissionRegistry.ZoneNames[_activeZoneIndex - 1] + " " + Language.Get("FIRST");
             }
             else
             {
@@ -170,11 +170,11 @@ public class MapScreenController : MonoBehaviour
                 // Singular text for exactly one star, plural otherwise.
                 if (starsNeeded == 1)
                 {
-                    _textZoneLocked.text =      Language.Get("GET") + " " + starsNeeded + " " + Language.Get("MORE_STAR_IN") + " " + LocationMissionRegistry.ZoneNames[_activeZoneIndex - 1] + " " +  Language.Get("FIRST"); ;
+                    _textZoneLocked.text = Language.Get("GET") + " " + starsNeeded + " " + Language.Get("MORE_STAR_IN") + " " + LocationMissionRegistry.ZoneNames[_activeZoneIndex - 1] + " " + Language.Get("FIRST");
                 }
                 else
                 {
-                    _textZoneLocked.text =      Language.Get("GET") + " " + starsNeeded + " " + Language.Get("MORE_STARS_IN") + " " + LocationMissionRegistry.ZoneNames[_activeZoneIndex - 1] + " " +  Language.Get("FIRST"); ;
+                    _textZoneLocked.text = Language.Get("GET") + " " + starsNeeded + " " + Language.Get("MORE_STARS_IN") + " " + LocationMissionRegistry.ZoneNames[_activeZoneIndex - 1] + " " + Language.Get("FIRST");
                 }
             }
         }

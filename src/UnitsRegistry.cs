@@ -9,7 +9,7 @@ public class UnitInfo
 
     public UnitInfo(string prefabPath, int troopCosts, int buildTime)
     {
-        this.PrefabPath = prefabPath;
+        PrefabPath = prefabPath;
         TroopCosts = troopCosts;
         BuildTime = buildTime;
     }
