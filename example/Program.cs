@@ -105,12 +105,12 @@ public static class Program
     }
 
     /// <summary>
-    /// The object of that name that is on screen, or null.
+    /// The object of that name that is on screen and, if given, passes the check, or null.
     /// </summary>
-    public static GameObject Shown(string name)
+    public static GameObject Shown(string name, Func<GameObject, bool> check = null)
     {
         foreach (GameObject gameObject in EngineHost.LiveObjects())
-            if (gameObject.name == name && gameObject.activeInHierarchy)
+            if (gameObject.name == name && gameObject.activeInHierarchy && (check == null || check(gameObject)))
                 return gameObject;
         return null;
     }
@@ -120,11 +120,7 @@ public static class Program
     /// </summary>
     private static GameObject OpenObjectives()
     {
-        foreach (GameObject gameObject in EngineHost.LiveObjects())
-            if (gameObject.name == "Objectives" && gameObject.activeInHierarchy
-                && gameObject.transform.parent.GetComponent<Animator>().CurrentState == "ObjectivesUIAppear")
-                return gameObject;
-        return null;
+        return Shown("Objectives", objectives => objectives.transform.parent.GetComponent<Animator>().CurrentState == "ObjectivesUIAppear");
     }
 
     public static T Find<T>()
